@@ -44,9 +44,14 @@ namespace ManLoop
 			// maintable
 			// 
 			resources.ApplyResources(this.maintable, "maintable");
+			this.maintable.ColumnCount = 1;
+			this.maintable.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 100F));
 			this.maintable.Controls.Add(this.panel_controls, 0, 0);
 			this.maintable.Controls.Add(this.panel_buttons, 0, 1);
 			this.maintable.Name = "maintable";
+			this.maintable.RowCount = 2;
+			this.maintable.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Percent, 100F));
+			this.maintable.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 45F));
 			// 
 			// panel_controls
 			// 
