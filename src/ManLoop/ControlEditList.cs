@@ -45,6 +45,8 @@ namespace ManLoop
         /// <summary>Fill in data.</summary>
         private void FillData()
         {
+            // Mono raises CellValueChanged for the values that Rows.Add puts in; filling is no edit.
+            maindata.CellValueChanged -= maindata_CellValueChanged;
             try
             {
                 maindata.Rows.Clear();
@@ -57,6 +59,7 @@ namespace ManLoop
                 maindata.AutoResizeCells();
             }
             catch { }
+            maindata.CellValueChanged += maindata_CellValueChanged;
         }
 
         private void maindata_CellValueChanged(object sender, DataGridViewCellEventArgs e)

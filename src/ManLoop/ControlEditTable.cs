@@ -43,6 +43,8 @@ namespace ManLoop
         /// <summary>Fill in data.</summary>
         private void FillData()
         {
+            // Mono raises CellValueChanged for the values that Rows.Add puts in; filling is no edit.
+            maindata.CellValueChanged -= maindata_CellValueChanged;
             try
             {
                 maindata.Rows.Clear();
@@ -73,6 +75,7 @@ namespace ManLoop
                 maindata.AutoResizeCells();
             }
             catch { }
+            maindata.CellValueChanged += maindata_CellValueChanged;
         }
 
         private void maindata_DataError(object sender, DataGridViewDataErrorEventArgs e)
