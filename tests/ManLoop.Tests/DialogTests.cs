@@ -73,5 +73,178 @@ namespace ManLoop.Tests
             Assert.Equal("v", Result<Hashtable>(result.Hashtable)["k"]);
             Assert.Null(result.Table);
         }
+
+        [Fact]
+        public void ButtonsStandRightInOrderAndEnterEscapeAndClosingPressTheEnds()
+        {
+            List<string> shown = null;
+            var enter = Run(f =>
+            {
+                var buttons = ButtonPanel(f).Controls.OfType<Button>().OrderBy(b => b.Left).ToList();
+                shown = buttons.Select(b => b.Text).ToList();
+                Assert.True(buttons.Last().Right > ButtonPanel(f).ClientSize.Width - 20);
+                ((Button)f.AcceptButton).PerformClick();
+            }, buttons: "One/Two/Three");
+            Assert.Equal(new[] { "One", "Two", "Three" }, shown);
+            Assert.Equal("One", enter.OutButtonName);
+
+            Assert.Equal("Three", Run(f => ((Button)f.CancelButton).PerformClick(), buttons: "One/Two/Three").OutButtonName);
+            Assert.Equal("Three", Run(f => f.Close(), buttons: "One/Two/Three").OutButtonName);
+            Assert.Equal("Cancel", Run(f => f.Close()).OutButtonName);
+            Assert.Equal("OK", Run(f => ((Button)f.AcceptButton).PerformClick()).OutButtonName);
+        }
+
+        [Fact]
+        public void ImagePaneShowsTheImageAtItsPixelSizeInAScrollingPanel()
+        {
+            var file = Path.Combine(Path.GetTempPath(), "manloop-test.png");
+            using (var image = new Bitmap(900, 700))
+                image.Save(file);
+            Size shown = Size.Empty;
+            bool scrolls = false;
+            Run(f =>
+            {
+                var box = Pane<ControlViewImage>(f).Controls.Find("pictureBox", true)[0];
+                shown = box.Size;
+                scrolls = ((Panel)box.Parent).VerticalScroll.Visible;
+                f.Close();
+            }, file: file);
+            Assert.Equal(new Size(900, 700), shown);
+            Assert.True(scrolls);
+
+            File.Move(file, Path.ChangeExtension(file, ".gif"));
+            int panes = -1;
+            Run(f => { panes = f.Controls.Find("panel_controls", true)[0].Controls.Count; f.Close(); },
+                file: Path.ChangeExtension(file, ".gif"));
+            File.Delete(Path.ChangeExtension(file, ".gif"));
+            Assert.Equal(0, panes);
+        }
+
+        [Fact]
+        public void ListPaneEditsAddsAndDeletesLines()
+        {
+            int selected = -1;
+            var result = Run(f =>
+            {
+                var pane = Pane<ControlEditList>(f);
+                var grid = Grid(pane);
+                grid[0, 1].Value = "B";
+                Tool(pane, "maintool_addline");
+                selected = grid.SelectedCells[0].RowIndex;
+                Select(grid, 0);
+                Tool(pane, "maintool_deleteline");
+                Button(f, "OK").PerformClick();
+            }, list: new List<string> { "a", "b", "c" });
+            Assert.Equal(3, selected);
+            Assert.Equal(new[] { "B", "c", "" }, Result<List<string>>(result.List));
+        }
+
+        [Fact]
+        public void KeyValuePaneSortsEditsAddsAndDeletesKeys()
+        {
+            List<string> keys = null;
+            var result = Run(f =>
+            {
+                var pane = Pane<ControlEditHashtable>(f);
+                var grid = Grid(pane);
+                keys = grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value).ToList();
+                grid[1, 0].Value = "one";
+                AnswerInputBox("");
+                Tool(pane, "maintool_addline");
+                AnswerInputBox("d");
+                Tool(pane, "maintool_addline");
+                Select(grid, 1);
+                Tool(pane, "maintool_deleteline");
+                Button(f, "OK").PerformClick();
+            }, hashtable: new Hashtable { ["c"] = "3", ["a"] = "1", ["b"] = "2" });
+            Assert.Equal(new[] { "a", "b", "c" }, keys);
+            var hashtable = Result<Hashtable>(result.Hashtable);
+            Assert.Equal(new[] { "a", "c", "d" }, hashtable.Keys.Cast<string>().OrderBy(k => k));
+            Assert.Equal("one", hashtable["a"]);
+            Assert.Equal("", hashtable["d"]);
+        }
+
+        /// <summary>Types the answer into the next input box and presses its OK button.</summary>
+        private static void AnswerInputBox(string answer)
+        {
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                var box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !(f is FormManLoop));
+                if (box == null)
+                    return;
+                timer.Dispose();
+                box.Controls.OfType<TextBox>().Single().Text = answer;
+                ((Button)box.AcceptButton).PerformClick();
+            };
+            timer.Start();
+        }
+
+        [Fact]
+        public void TablePaneHeadsColumnsAndEditsAddsAndDeletesRows()
+        {
+            var table = new DataTable("Orders");
+            table.Columns.Add("Item").Caption = "Article";
+            table.Columns.Add("Qty");
+            table.Rows.Add("apple", "3");
+            table.Rows.Add("pear", "5");
+            List<string> headers = null;
+            var result = Run(f =>
+            {
+                var pane = Pane<ControlEditTable>(f);
+                var grid = Grid(pane);
+                headers = grid.Columns.Cast<DataGridViewColumn>().Select(c => c.HeaderText).ToList();
+                grid[1, 1].Value = "7";
+                Tool(pane, "maintool_addrow");
+                Select(grid, 0);
+                Tool(pane, "maintool_deleterow");
+                Button(f, "OK").PerformClick();
+            }, table: table);
+            Assert.Equal(new[] { "Article", "Qty" }, headers);
+            var rows = Result<DataTable>(result.Table).Rows.Cast<DataRow>().Select(r => string.Join(",", r.ItemArray)).ToList();
+            Assert.Equal(new[] { "pear,7", "," }, rows);
+        }
+
+        [Fact]
+        public void LayoutPutsPanesSideBySideInEqualShares()
+        {
+            var file = Path.Combine(Path.GetTempPath(), "manloop-layout.bmp");
+            using (var image = new Bitmap(10, 10))
+                image.Save(file);
+            List<Type> order = null;
+            List<int> widths = null;
+            int formWidth = 0;
+            Run(f =>
+            {
+                var panes = new Control[] { Pane<ControlViewImage>(f), Pane<ControlEditList>(f), Pane<ControlEditHashtable>(f), Pane<ControlEditTable>(f) };
+                order = panes.OrderBy(p => f.PointToClient(p.PointToScreen(Point.Empty)).X).Select(p => p.GetType()).ToList();
+                widths = panes.Select(p => p.Width).ToList();
+                formWidth = f.Width;
+                f.Close();
+            }, file: file, list: new List<string>(), hashtable: new Hashtable(), table: new DataTable("T"));
+            File.Delete(file);
+            Assert.Equal(new[] { typeof(ControlViewImage), typeof(ControlEditList), typeof(ControlEditHashtable), typeof(ControlEditTable) }, order);
+            Assert.True(widths.Max() - widths.Min() <= 4, string.Join(",", widths));
+            Assert.True(formWidth >= 4 * 410);
+
+            Control single = null;
+            Run(f => { single = f.Controls.Find("panel_controls", true)[0].Controls[0]; f.Close(); }, list: new List<string>());
+            Assert.IsType<ControlEditList>(single);
+            Assert.Equal(DockStyle.Fill, single.Dock);
+        }
+
+        [Fact]
+        public void WindowPlaceIsSavedOnClosingAndUsedOnTheNextOpening()
+        {
+            var ini = Path.Combine(Path.GetDirectoryName(typeof(ClassManLoop).Assembly.Location), "Setting", "ManLoop.ini");
+            Run(f => { f.Location = new Point(120, 80); f.Size = new Size(1700, 600); f.Close(); });
+            var saved = File.ReadAllText(ini);
+            Assert.Contains("Form_FormManLoop_Location = 120,80", saved);
+            Assert.Contains("Form_FormManLoop_Size = 1700,600", saved);
+            Assert.Contains("Form_FormManLoop_Maximized = False", saved);
+            Rectangle bounds = Rectangle.Empty;
+            Run(f => { bounds = f.Bounds; f.Close(); });
+            Assert.Equal(new Rectangle(120, 80, 1700, 600), bounds);
+        }
     }
 }
