@@ -246,5 +246,20 @@ namespace ManLoop.Tests
             Run(f => { bounds = f.Bounds; f.Close(); });
             Assert.Equal(new Rectangle(120, 80, 1700, 600), bounds);
         }
+
+        [Fact]
+        public void PdfPaneShowsEveryPageRenderedOneBelowTheOther()
+        {
+            List<PictureBox> pages = null;
+            Run(f =>
+            {
+                pages = Pane<ControlViewPDF>(f).Controls.Find("cPDFViewer", true)[0].Controls.OfType<PictureBox>().OrderBy(p => p.Top).ToList();
+                f.Close();
+            }, file: Path.Combine(Path.GetDirectoryName(typeof(DialogTests).Assembly.Location), "two-pages.pdf"), list: new List<string>());
+            Assert.Equal(2, pages.Count);
+            Assert.True(pages[1].Top >= pages[0].Bottom);
+            foreach (var page in pages.Select(p => (Bitmap)p.Image))
+                Assert.Contains(Enumerable.Range(0, page.Width * page.Height), i => page.GetPixel(i % page.Width, i / page.Width).GetBrightness() < 0.5);
+        }
     }
 }
