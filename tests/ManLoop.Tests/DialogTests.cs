@@ -16,6 +16,10 @@ namespace ManLoop.Tests
 {
     public class DialogTests
     {
+        private static readonly string Folder = Path.GetDirectoryName(typeof(DialogTests).Assembly.Location);
+
+        private static readonly string Ini = Path.Combine(Folder, "Setting", "ManLoop.ini");
+
         /// <summary>
         /// Calls Processed as the host does; once the dialog shows its buttons, drive works it
         /// and must end by pressing a button or closing the window.
@@ -208,6 +212,7 @@ namespace ManLoop.Tests
         [Fact]
         public void LayoutPutsPanesSideBySideInEqualShares()
         {
+            File.WriteAllText(Ini, "[Main]\n");
             var file = Path.Combine(Path.GetTempPath(), "manloop-layout.bmp");
             using (var image = new Bitmap(10, 10))
                 image.Save(file);
@@ -225,7 +230,7 @@ namespace ManLoop.Tests
             File.Delete(file);
             Assert.Equal(new[] { typeof(ControlViewImage), typeof(ControlEditList), typeof(ControlEditHashtable), typeof(ControlEditTable) }, order);
             Assert.True(widths.Max() - widths.Min() <= 4, string.Join(",", widths));
-            Assert.True(formWidth >= 4 * 410);
+            Assert.Equal(4 * 410, formWidth);
 
             Control single = null;
             Run(f => { single = f.Controls.Find("panel_controls", true)[0].Controls[0]; f.Close(); }, list: new List<string>());
@@ -236,9 +241,9 @@ namespace ManLoop.Tests
         [Fact]
         public void WindowPlaceIsSavedOnClosingAndUsedOnTheNextOpening()
         {
-            var ini = Path.Combine(Path.GetDirectoryName(typeof(ClassManLoop).Assembly.Location), "Setting", "ManLoop.ini");
+            File.Delete(Ini);
             Run(f => { f.Location = new Point(120, 80); f.Size = new Size(1700, 600); f.Close(); });
-            var saved = File.ReadAllText(ini);
+            var saved = File.ReadAllText(Ini);
             Assert.Contains("Form_FormManLoop_Location = 120,80", saved);
             Assert.Contains("Form_FormManLoop_Size = 1700,600", saved);
             Assert.Contains("Form_FormManLoop_Maximized = False", saved);
@@ -255,7 +260,7 @@ namespace ManLoop.Tests
             {
                 pages = Pane<ControlViewPDF>(f).Controls.Find("cPDFViewer", true)[0].Controls.OfType<PictureBox>().OrderBy(p => p.Top).ToList();
                 f.Close();
-            }, file: Path.Combine(Path.GetDirectoryName(typeof(DialogTests).Assembly.Location), "two-pages.pdf"), list: new List<string>());
+            }, file: Path.Combine(Folder, "two-pages.pdf"), list: new List<string>());
             Assert.Equal(2, pages.Count);
             Assert.True(pages[1].Top >= pages[0].Bottom);
             foreach (var page in pages.Select(p => (Bitmap)p.Image))
