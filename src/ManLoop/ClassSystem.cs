@@ -22,8 +22,7 @@ namespace ManLoop
 
         public static Size ToSize(string value)
         {
-            var parts = value.Split(',');
-            return new Size(int.Parse(parts[0], CultureInfo.InvariantCulture), int.Parse(parts[1], CultureInfo.InvariantCulture));
+            return new Size(ToPoint(value));
         }
 
         public static string ToString(Point value)
@@ -33,7 +32,7 @@ namespace ManLoop
 
         public static string ToString(Size value)
         {
-            return string.Format(CultureInfo.InvariantCulture, "{0},{1}", value.Width, value.Height);
+            return ToString(new Point(value));
         }
 
         public static string ToString(bool value)

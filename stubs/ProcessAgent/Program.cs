@@ -43,8 +43,8 @@ namespace ProcessAgent
                 var hashtable = new Hashtable();
                 foreach (var pair in pairs)
                 {
-                    var n = pair.IndexOf('=');
-                    hashtable[n < 0 ? pair : pair.Substring(0, n)] = n < 0 ? "" : pair.Substring(n + 1);
+                    var parts = pair.Split(new[] { '=' }, 2);
+                    hashtable[parts[0]] = parts.Length > 1 ? parts[1] : "";
                 }
                 binHashtable = BinarySerializer.Serialize(hashtable);
             }
