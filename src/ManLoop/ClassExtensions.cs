@@ -6,6 +6,8 @@ using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
 using System.Windows.Forms;
@@ -66,6 +68,7 @@ namespace ManLoop
                     ms.Write(buffer, 0, buffer.Length);
                     ms.Position = 0L;
                     var bf = new BinaryFormatter();
+                    bf.Binder = new SectionBinder();
                     ret = bf.Deserialize(ms);
                 }
             }
@@ -89,6 +92,23 @@ namespace ManLoop
             }
 
             return ret;
+        }
+
+        /// <summary>
+        /// Binds only the types that the list, hashtable and table sections are made of. Any other
+        /// type in the data stops the deserialization.
+        /// </summary>
+        private class SectionBinder : SerializationBinder
+        {
+            private static readonly Type[] Allowed = { typeof(List<string>), typeof(ArrayList), typeof(Hashtable), typeof(DataTable), typeof(Version) };
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                var type = Allowed.FirstOrDefault(t => t.FullName == typeName && t.Assembly.GetName().Name == new AssemblyName(assemblyName).Name);
+                if (type == null)
+                    throw new SerializationException("Type not allowed: " + typeName);
+                return type;
+            }
         }
     }
 

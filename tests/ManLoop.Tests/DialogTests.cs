@@ -76,6 +76,9 @@ namespace ManLoop.Tests
             Assert.Equal(new[] { "a", "b" }, Result<List<string>>(result.List));
             Assert.Equal("v", Result<Hashtable>(result.Hashtable)["k"]);
             Assert.Null(result.Table);
+
+            // A section made of other types is left out, not built.
+            Assert.Null(Run(f => f.Close(), list: new List<Uri> { new Uri("http://localhost/") }).List);
         }
 
         [Fact]
