@@ -92,8 +92,8 @@ namespace ManLoop
         private void maintool_addline_Click(object sender, EventArgs e)
         {
             var key = Microsoft.VisualBasic.Interaction.InputBox("Enter Key", "Sherpa RPA");
-            // An empty key cancels the add.
-            if(key.Length==0)
+            // An empty key cancels the add, and so does a key that is there already.
+            if(key.Length==0 || Base.Data.Hashtable.ContainsKey(key))
                 return;
             Base.Data.Hashtable.Add(key,"");
             FillData();

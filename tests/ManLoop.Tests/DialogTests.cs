@@ -160,6 +160,8 @@ namespace ManLoop.Tests
                 Tool(pane, "maintool_addline");
                 AnswerInputBox("d");
                 Tool(pane, "maintool_addline");
+                AnswerInputBox("a");
+                Tool(pane, "maintool_addline");
                 Select(grid, 1);
                 Tool(pane, "maintool_deleteline");
                 Button(f, "OK").PerformClick();
