@@ -246,6 +246,7 @@ namespace ManLoop
                 Form.ShowDialog(xInputData);
                 ResultData xResultData;
                 xResultData = Form.ThisResultData;
+                Form.Dispose();
                 return xResultData;
             }
             catch {
@@ -292,7 +293,7 @@ namespace ManLoop
                     return RootPathRet;
                 }
 
-                Key = Path.GetDirectoryName(Key);
+                Key = Path.GetDirectoryName(Key) ?? "";
             }
 
             RootPathRet = Key;

@@ -48,6 +48,9 @@ namespace ManLoop
         /// <param name="disposing"></param>
         protected override void Dispose(bool disposing)
         {
+            // The box does not dispose its image, so the file's lock is released here.
+            if (disposing && pictureBox.Image != null)
+                pictureBox.Image.Dispose();
             if (disposing && (components != null))
             {
                 components.Dispose();

@@ -261,14 +261,16 @@ namespace ManLoop.Tests
         public void PdfPaneShowsEveryPageRenderedOneBelowTheOther()
         {
             List<PictureBox> pages = null;
+            List<Bitmap> images = null;
             Run(f =>
             {
                 pages = Pane<ControlViewPDF>(f).Controls.Find("cPDFViewer", true)[0].Controls.OfType<PictureBox>().OrderBy(p => p.Top).ToList();
+                images = pages.Select(p => new Bitmap(p.Image)).ToList();
                 f.Close();
             }, file: Path.Combine(Folder, "two-pages.pdf"), list: new List<string>());
             Assert.Equal(2, pages.Count);
             Assert.True(pages[1].Top >= pages[0].Bottom);
-            foreach (var page in pages.Select(p => (Bitmap)p.Image))
+            foreach (var page in images)
                 Assert.Contains(Enumerable.Range(0, page.Width * page.Height), i => page.GetPixel(i % page.Width, i / page.Width).GetBrightness() < 0.5);
         }
     }
