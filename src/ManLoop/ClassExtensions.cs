@@ -104,7 +104,8 @@ namespace ManLoop
 
             public override Type BindToType(string assemblyName, string typeName)
             {
-                var type = Allowed.FirstOrDefault(t => t.FullName == typeName && t.Assembly.GetName().Name == new AssemblyName(assemblyName).Name);
+                var assembly = new AssemblyName(assemblyName).Name;
+                var type = Allowed.FirstOrDefault(t => t.FullName == typeName && t.Assembly.GetName().Name == assembly);
                 if (type == null)
                     throw new SerializationException("Type not allowed: " + typeName);
                 return type;
