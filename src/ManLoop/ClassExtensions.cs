@@ -21,12 +21,11 @@ namespace ManLoop
         {
             try {
                 Application.DoEvents();
-                for (int i = 0, loopTo = datagrid.Columns.Count - 1; i <= loopTo; i++)
+                for (int i = 0; i < datagrid.Columns.Count; i++)
                     datagrid.Columns[i].AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
                 Application.DoEvents();
-                for (int i = 0, loopTo1 = datagrid.Columns.Count - 1; i <= loopTo1; i++) {
-                    int width;
-                    width = datagrid.Columns[i].Width;
+                for (int i = 0; i < datagrid.Columns.Count; i++) {
+                    int width = datagrid.Columns[i].Width;
                     datagrid.Columns[i].AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
                     datagrid.Columns[i].Width = width;
                 }
@@ -37,23 +36,19 @@ namespace ManLoop
 
         public static string GetCaption(this DataColumn column)
         {
-            string GetCaptionRet = default;
             try
             {
                 if (column.Caption.Length > 0)
                 {
-                    GetCaptionRet = column.Caption;
-                    return GetCaptionRet;
+                    return column.Caption;
                 }
 
-                GetCaptionRet = column.ColumnName;
+                return column.ColumnName;
             }
             catch
             {
-                GetCaptionRet = "";
+                return "";
             }
-
-            return GetCaptionRet;
         }
     }
 
@@ -66,7 +61,7 @@ namespace ManLoop
                 using (var ms = new MemoryStream()) {
                     var buffer = Convert.FromBase64String(input);
                     ms.Write(buffer, 0, buffer.Length);
-                    ms.Position = 0L;
+                    ms.Position = 0;
                     var bf = new BinaryFormatter();
                     bf.Binder = new SectionBinder();
                     ret = bf.Deserialize(ms);
@@ -232,23 +227,21 @@ namespace ManLoop
             try {
                 try {
                     string RootPath = GetRootPath();
-                    string SettingpFilePath = Path.Combine(RootPath, "Setting", "ManLoop.ini");
+                    string SettingFilePath = Path.Combine(RootPath, "Setting", "ManLoop.ini");
                     var IniParser = new PDFViewer.IniParser.FileIniDataParser();
-                    Setting = IniParser.ReadFile(SettingpFilePath, Encoding.UTF8);
+                    Setting = IniParser.ReadFile(SettingFilePath, Encoding.UTF8);
                 }
                 catch {
                     Setting = new PDFViewer.IniParser.Model.IniData();
                 }
 
-                InputData xInputData;
-                xInputData = InputData.Parse(FileName, binInList, binInHashtable, binInTable, CustomButtonsNames);
+                var Input = InputData.Parse(FileName, binInList, binInHashtable, binInTable, CustomButtonsNames);
                 var Form = new FormManLoop();
                 Form.ManLoop = this;
-                Form.ShowDialog(xInputData);
-                ResultData xResultData;
-                xResultData = Form.ThisResultData;
+                Form.ShowDialog(Input);
+                var Result = Form.ThisResultData;
                 Form.Dispose();
-                return xResultData;
+                return Result;
             }
             catch {
                 return null;
@@ -259,9 +252,9 @@ namespace ManLoop
         {
             try {
                 string RootPath = GetRootPath();
-                string SettingpFilePath = Path.Combine(RootPath, "Setting", "ManLoop.ini");
+                string SettingFilePath = Path.Combine(RootPath, "Setting", "ManLoop.ini");
                 var IniParser = new PDFViewer.IniParser.FileIniDataParser();
-                IniParser.SaveFile(SettingpFilePath, Setting, Encoding.UTF8);
+                IniParser.SaveFile(SettingFilePath, Setting, Encoding.UTF8);
             }
             catch {
             }
@@ -270,7 +263,7 @@ namespace ManLoop
         internal string lang(string name)
         {
             try {
-                string text = ManLoop.Properties.Resources.ResourceManager.GetString(name, CurrentCulture);
+                string text = Properties.Resources.ResourceManager.GetString(name, CurrentCulture);
                 if (text == null)
                     return name;
                 return text;
@@ -282,23 +275,19 @@ namespace ManLoop
 
         internal string GetRootPath()
         {
-            string RootPathRet = default;
-            string Key, FullPath;
-            Key = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
-            while (Key.Length > 0)
+            string Folder = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
+            while (Folder.Length > 0)
             {
-                FullPath = Path.Combine(Key, "ProcessAgent.exe");
+                string FullPath = Path.Combine(Folder, "ProcessAgent.exe");
                 if (File.Exists(FullPath))
                 {
-                    RootPathRet = Key;
-                    return RootPathRet;
+                    return Folder;
                 }
 
-                Key = Path.GetDirectoryName(Key) ?? "";
+                Folder = Path.GetDirectoryName(Folder) ?? "";
             }
 
-            RootPathRet = Key;
-            return RootPathRet;
+            return Folder;
         }
 
         public class InputData
@@ -329,7 +318,7 @@ namespace ManLoop
 
                 try
                 {
-                    object v = ManLoop.BinarySerializer.Deserialize(binInList);
+                    object v = BinarySerializer.Deserialize(binInList);
                     if (v.GetType().Name.Contains("List"))
                     {
                         Ret.List = new List<string>();
@@ -345,8 +334,7 @@ namespace ManLoop
 
                 try
                 {
-                    object v = ManLoop.BinarySerializer.Deserialize(binInHashtable);
-                    Ret.Hashtable = (Hashtable)v;
+                    Ret.Hashtable = (Hashtable)BinarySerializer.Deserialize(binInHashtable);
                 }
                 catch
                 {
@@ -354,8 +342,7 @@ namespace ManLoop
 
                 try
                 {
-                    object v = ManLoop.BinarySerializer.Deserialize(binInTable);
-                    Ret.Table = (DataTable)v;
+                    Ret.Table = (DataTable)BinarySerializer.Deserialize(binInTable);
                 }
                 catch
                 {
