@@ -8,8 +8,6 @@ using System.Windows.Forms;
 
 using PDFViewer;
 
-using ManLoop;
-
 namespace ManLoop
 {
 	public enum DpiType
@@ -71,7 +69,7 @@ namespace ManLoop
 		private List<Button> ListButtons = new List<Button>();
 
 		/// <summary>
-		/// Holds the name af the pressed button.
+		/// Holds the name of the pressed button.
 		/// </summary>
 		private string OutButtonName = "";
 
@@ -80,7 +78,7 @@ namespace ManLoop
 		/// </summary>
 		private ClassFormPositionSaver cFormPositionSaver = null;
 
-		#endregion private Fields
+		#endregion Private Fields
 
 		#region Constructor
 
@@ -183,7 +181,7 @@ namespace ManLoop
 			CreateButtons();
 		}
 
-		#endregion Private Methods
+		#endregion Form events
 
 		#region Buttons
 
@@ -223,22 +221,22 @@ namespace ManLoop
 			foreach(var B in ListButtons)
 				panel_buttons.Controls.Add(B);
 
-			// First button actert Escape key
+			// First button gives the Cancel result
 			ListButtons.First().DialogResult = DialogResult.Cancel;
 
-			// First button accepts the Escake key
+			// First button takes the Escape key
 			CancelButton = ListButtons.First();
 
-			// Last btutton accetps the Return key
+			// Last button accepts the Return key
 			AcceptButton = ListButtons.Last();
 		}
 
 		private void Button_Click(object sender, EventArgs e)
 		{
-			var butt = sender as Button;
+			var button = sender as Button;
 			// The stored name is the translated text shown on the button, not the raw label from
 			// the input.
-			OutButtonName = butt.Text;
+			OutButtonName = button.Text;
 			this.DialogResult = DialogResult.OK;
 		}
 
