@@ -38,7 +38,7 @@ namespace ManLoop
             InitializeComponent();
         }
 
-        // <summary> Required designer variable.</summary>
+        /// <summary> Required designer variable.</summary>
         private System.ComponentModel.IContainer components = null;
 
         /// <summary>Initialize this Control.</summary>
@@ -55,11 +55,11 @@ namespace ManLoop
             try
             {
                 maindata.Rows.Clear();
-                foreach(System.Collections.DictionaryEntry e in Base.Data.Hashtable)
+                foreach(System.Collections.DictionaryEntry entry in Base.Data.Hashtable)
                 {
                     var row = new object[maindata.ColumnCount];
-                    row[0] = e.Key;
-                    row[1] = e.Value;
+                    row[0] = entry.Key;
+                    row[1] = entry.Value;
                     maindata.Rows.Add(row);
                 }
                 // The columns are NotSortable, so sorting by key is done here. Grid rows therefore

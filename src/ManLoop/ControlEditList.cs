@@ -33,7 +33,7 @@ namespace ManLoop
             InitializeComponent();
         }
 
-        // <summary> Required designer variable.</summary>
+        /// <summary> Required designer variable.</summary>
         private System.ComponentModel.IContainer components = null;
 
         /// <summary>Initialize this Control.</summary>
@@ -50,10 +50,10 @@ namespace ManLoop
             try
             {
                 maindata.Rows.Clear();
-                foreach (string buf in Base.Data.List)
+                foreach (string line in Base.Data.List)
                 {
                     var row = new object[maindata.ColumnCount];
-                    row[0] = buf;
+                    row[0] = line;
                     maindata.Rows.Add(row);
                 }
                 maindata.AutoResizeCells();

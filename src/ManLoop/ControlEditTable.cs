@@ -31,7 +31,7 @@ namespace ManLoop
             InitializeComponent();
         }
 
-        // <summary> Required designer variable.</summary>
+        /// <summary> Required designer variable.</summary>
         private System.ComponentModel.IContainer components = null;
 
         /// <summary>Initialize this Control.</summary>
@@ -53,13 +53,13 @@ namespace ManLoop
                 maindata.Columns.Clear();
                 for (var n = 0; n < Base.Data.Table.Columns.Count; n++)
                 {
-                    var b = Base.Data.Table.Columns[n];
-                    var c = new DataGridViewTextBoxColumn();
+                    var column = Base.Data.Table.Columns[n];
+                    var gridColumn = new DataGridViewTextBoxColumn();
                     // Sorting stays off, so a grid row index always equals a DataTable row index.
                     // The edit and delete handlers rely on this.
-                    c.SortMode = DataGridViewColumnSortMode.NotSortable;
-                    c.HeaderText = b.GetCaption();
-                    maindata.Columns.Add(c);
+                    gridColumn.SortMode = DataGridViewColumnSortMode.NotSortable;
+                    gridColumn.HeaderText = column.GetCaption();
+                    maindata.Columns.Add(gridColumn);
                 }
                 foreach (System.Data.DataRow r in Base.Data.Table.Rows)
                 {

@@ -25,7 +25,7 @@ namespace ManLoop
             InitializeComponent();
         }
 
-        // <summary> Required designer variable.</summary>
+        /// <summary> Required designer variable.</summary>
         private System.ComponentModel.IContainer components = null;
 
         /// <summary>Initialize this Control.</summary>
